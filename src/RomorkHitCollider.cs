@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no logic of its own; both callbacks are empty.
+/// </summary>
+public class RomorkHitCollider : MonoBehaviour {
+
+    
+    // Use this for initialization
+    void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
