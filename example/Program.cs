@@ -76,7 +76,7 @@ public static class Program
     static void Member(GameObject go, string path, string value)
     {
         var parts = path.Split('.');
-        var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == parts[0]);
+        object c = parts[0] == "GameObject" ? go : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == parts[0]);
         const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
         var field = parts.Length == 2 ? c?.GetType().GetField(parts[1], all) : null;
         var property = parts.Length == 2 && field == null ? c?.GetType().GetProperty(parts[1], all) : null;
@@ -99,17 +99,18 @@ public static class Program
 
     static object Parse(string value, Type type)
     {
-        var n = value.Split(',').Select(x => type == typeof(string) ? 0 : float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-        if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
+        if (type != typeof(Vector3) && type != typeof(Vector2) && type != typeof(Quaternion))
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        var n = value.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
         if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-        if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
-        return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        return type == typeof(Vector3) ? new Vector3(n[0], n[1], n[2]) : Quaternion.Euler(n[0], n[1], n[2]);
     }
 
     static string Format(object value) => value switch
     {
         Quaternion q => q.eulerAngles.ToString(),
         UnityEngine.Object o => o ? o.name : "null",
+        Array a => string.Join(",", a.Cast<object>().Select(Format)),
         IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
         _ => value?.ToString() ?? "null",
     };

@@ -280,14 +280,19 @@ public static class Scene
         mm.FailScreenMenuButton = Obj("FailMenuButton", fail);
         mm.FailScreenRetryButton = Obj("FailRetryButton", fail);
         mm.timeOutScreen = Obj("TimeOutScreen", canvas, active: false);
+        Txt("TimeOutText", mm.timeOutScreen.transform, "TIME IS UP! 20 MORE SECONDS?");
         mm.buyExtraTimeDefault = Obj("BuyTimeButton", mm.timeOutScreen.transform);
         mm.buyExtraTimeTransparent = Obj("BuyTimeGrey", mm.timeOutScreen.transform);
         mm.resumeScreen = Obj("ResumeScreen", canvas, active: false);
+        Txt("ResumeText", mm.resumeScreen.transform, "TAP TO RESUME");
         mm.RateUsScreen = Obj("RateUsScreen", canvas, active: false);
+        Txt("RateUsText", mm.RateUsScreen.transform, "RATE US");
         gm.InGameMenuObject = Obj("InGameMenu", canvas, active: false);
+        Txt("PausedText", gm.InGameMenuObject.transform, "PAUSED");
 
         // The fuel screen and the modal window.
         modal.FuelScreen = Obj("FuelScreen", canvas, active: false);
+        Txt("FuelScreenText", modal.FuelScreen.transform, "OUT OF FUEL");
         modal.BuyFuelButtonFuelScreen = Btn("BuyFuelButton", modal.FuelScreen.transform);
         modal.BuyFuelButtonDefault = modal.BuyFuelButtonFuelScreen.gameObject;
         modal.BuyFuelButtonTransparent = Obj("BuyFuelGrey", modal.FuelScreen.transform, active: false);

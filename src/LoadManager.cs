@@ -35,9 +35,9 @@ public class LoadManager : MonoBehaviour {
 			PlaySoundFX();
 			LCounter--;
 
-			// Each dropped load lowers LCounter. The fail screen opens while it is still 6 or
-			// more, so the first drop (18 to 17) opens it.
-			if (LCounter >= 6) {
+			// Each dropped load lowers LCounter. The fail screen opens once it is down to 6, on the
+			// twelfth drop.
+			if (LCounter <= 6) {
 				MenuManager.MM.OpenLoadFail();
 			}
 	}

@@ -53,7 +53,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip;
-        public void Play() => Console.WriteLine("sound " + name + ": " + clip?.name);
+        public void Play() => Console.WriteLine("sound " + name + ": " + clip?.name + ", volume " + AudioListener.volume.ToString(CultureInfo.InvariantCulture));
     }
 
     public static class AudioListener

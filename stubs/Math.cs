@@ -10,7 +10,7 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "{0:0.###},{1:0.###}", x, y);
+        public override string ToString() => Vector3.Text(x) + "," + Vector3.Text(y);
     }
 
     public struct Vector3
@@ -26,7 +26,8 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "{0:0.###},{1:0.###},{2:0.###}", x, y, z);
+        public override string ToString() => Text(x) + "," + Text(y) + "," + Text(z);
+        internal static string Text(float f) => (Math.Round(f, 3) + 0.0).ToString("0.###", CultureInfo.InvariantCulture);
     }
 
     public struct Quaternion
