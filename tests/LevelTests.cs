@@ -10,7 +10,7 @@ public class LevelTests
     public void LoadingALevelPlacesItsObjectsAndShowsTheHud()
     {
         var output = Launch(Level1, "wait 1", "show");
-        Assert.Equal(new Vector3(0, 0, -10).ToString(), GM.Remork.transform.position.ToString());
+        Assert.Equal("0,0,0 0,0,-10", GM.CurrentCar.transform.position + " " + GM.Remork.transform.position);
         Assert.Equal("21,0,50", GameObject.Find("ParkPosition(Clone)").transform.position.ToString());
         Assert.Same(GM.currentParkPrefab.transform, ArrowGuide.ParkPosition);
         Assert.True(Shown("LevelStatic3(Clone)") && Shown("Arrow(Clone)") && Shown("HUD") && !Shown("Menu"));
