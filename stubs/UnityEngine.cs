@@ -153,7 +153,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
         public void StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
     }
@@ -284,11 +284,9 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Running(bool started) =>
             scripts.ToArray().Where(m => Live(m) && m.awoken && m.enabled && m.started == started);
 
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator routine) => Step(owner, routine);
-
         // Runs a coroutine to its next yield; it goes on in a later frame, once Time.time has counted
         // out a WaitForSeconds.
-        static void Step(MonoBehaviour owner, IEnumerator routine)
+        internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
                 routines.Add((owner, routine, frames, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
