@@ -23,6 +23,7 @@ public static class Program
         if (w.Length == 0) return;
         Console.WriteLine("> " + line);
         GameObject a, b;
+        if (w[0] is "send" or "click" or "key" or "enter") Engine.Starts();
         switch (w[0])
         {
             case "send" when w.Length >= 3:

@@ -264,7 +264,7 @@ namespace UnityEngine
             frames++;
             Time.deltaTime = frameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var m in Running(false)) { m.started = true; Call(m, "Start"); }
+            Starts();
             if (Time.timeScale > 0)
             {
                 Time.deltaTime = frameTime;
@@ -277,6 +277,12 @@ namespace UnityEngine
             Input.down.Clear();
             objects.RemoveAll(o => o.destroyed);
             scripts.RemoveAll(m => m.destroyed);
+        }
+
+        // Start for every script shown since the last frame, as the host runs it before delivering input.
+        public static void Starts()
+        {
+            foreach (var m in Running(false)) { m.started = true; Call(m, "Start"); }
         }
 
         static bool Live(MonoBehaviour m) => !m.destroyed && m.gameObject.activeInHierarchy;

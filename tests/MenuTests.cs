@@ -54,7 +54,7 @@ public class MenuTests
     [Fact]
     public void LevelButtonsShowStatusesLoadOpenLevelsAndRefuseLockedOnes()
     {
-        var output = Play.Launch("send MenuManager NextPage", "wait 0.1", "get Level1Button Image.sprite", "get Level2Button Image.sprite", "click Level2Button");
+        var output = Play.Launch("send MenuManager NextPage", "get Level1Button Image.sprite", "get Level2Button Image.sprite", "click Level2Button");
         Assert.Contains("Image.sprite = levelStatus4", output);
         Assert.Contains("Image.sprite = levelStatus0", output);
         Assert.EndsWith("sound GameManager: gameSFX2, volume 1\n", output);
