@@ -316,6 +316,7 @@ public static class Scene
         gm.rbRomork = remork.GetComponent<Rigidbody>();
         gm.romorkCenterTransform = center;
         gm.RomorkLoadPosition = Obj("LoadPosition", remork.transform, 0, 1.5f).transform;
+        gm.RomorkLoads = Enumerable.Range(1, 3).Select(i => Obj("ExtraLoad" + i, remork.transform, 0, 1.5f, active: false)).ToArray();
         gm.RomorkWheelCollider_L = rc.LeftWheel;
         gm.RomorkWheelCollider_R = rc.RightWheel;
         gm.MenuManagerObject = mmObj;

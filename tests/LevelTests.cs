@@ -159,6 +159,15 @@ public class LevelTests
         Assert.True(Shown("LoadIcon"));
     }
 
+    [Fact]
+    public void TheExtraTrailerLoadShowsFromLevelFive()
+    {
+        Launch(Level1, "wait 0.1", "send GameManager AddRomrkLoad");
+        Assert.False(Shown("Remork/ExtraLoad1"));
+        Run("key U", "send GameManager GetLevelID 5", "wait 0.1", "send GameManager AddRomrkLoad");
+        Assert.True(Shown("ExtraLoad1") && !Shown("Remork/ExtraLoad2"));
+    }
+
     [Theory]
     [InlineData(15, 3, 20, 10)]
     [InlineData(7, 2, 15, 7)]
