@@ -743,7 +743,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void DeactivateAllRomorkLoads(){
-
+		foreach(GameObject load in RomorkLoads) load.SetActive(false);
 		}
 	
 	private void ActivateHUD(){

@@ -166,6 +166,8 @@ public class LevelTests
         Assert.False(Shown("Remork/ExtraLoad1"));
         Run("key U", "send GameManager GetLevelID 5", "wait 0.1", "send GameManager AddRomrkLoad");
         Assert.True(Shown("ExtraLoad1") && !Shown("Remork/ExtraLoad2"));
+        Run("send GameManager GetLevelID 1", "wait 0.1", "send GameManager AddRomrkLoad");
+        Assert.False(Shown("Remork/ExtraLoad1"));
     }
 
     [Theory]
