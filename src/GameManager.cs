@@ -133,13 +133,12 @@ public class GameManager : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Keeps the first instance as GM. A later Awake while GM is set destroys the GM component, not
-	/// the new one, and GM keeps pointing at it.
+	/// Keeps the first instance as GM. A later Awake while GM is set destroys the new component.
 	/// </summary>
 	void Awake () 
 	{
 		if (GM != null)
-			GameObject.Destroy(GM);
+			GameObject.Destroy(this);
 		else
 			GM = this;
 

@@ -186,11 +186,10 @@ public class MenuManager : MonoBehaviour
     */
     void Awake()
         {
-            // When a second instance wakes, the instance already stored in MM is destroyed and MM
-            // is not reassigned, so MM keeps referring to the destroyed one.
+            // When a second instance wakes, it is destroyed and MM keeps the first.
             if (MM != null)
             {
-                Destroy(MM);
+                Destroy(this);
             }
             else
             {

@@ -53,9 +53,9 @@ public class Modal : MonoBehaviour
     {
         if (MDL != null)
         {
-            // As in MenuManager, a second instance destroys the existing one and MM is not
-            // reassigned. DontDestroyOnLoad keeps this modal when scenes change.
-            Destroy(MDL);
+            // A second modal, such as a reloaded scene's, is destroyed and MDL keeps the first.
+            // DontDestroyOnLoad keeps this modal when scenes change.
+            Destroy(gameObject);
         }
         else
         {

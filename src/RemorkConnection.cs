@@ -34,7 +34,7 @@ public class RemorkConnection : MonoBehaviour
     void Awake()
     {
         if (RConnection != null)
-            Destroy(RConnection);
+            Destroy(this);
         else
             RConnection = this;
         

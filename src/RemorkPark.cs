@@ -23,7 +23,7 @@ public class RemorkPark : MonoBehaviour {
     void Awake () {
 
         if (RP != null)
-            Destroy(RP);
+            Destroy(this);
         else
             RP = this;
 

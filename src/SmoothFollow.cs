@@ -24,7 +24,7 @@ public class SmoothFollow : MonoBehaviour
     void Awake()
     {
         if (SF != null)
-            Destroy(SF);
+            Destroy(this);
         else
             SF = this;
     }

@@ -14,6 +14,9 @@ public class MenuTests
         Assert.Equal(100, GameManager.GM.CurrentFuel);
         Assert.Equal(1f, AudioListener.volume);
         Assert.False(Play.Shown("HUD"));
+        var first = GameManager.GM;
+        GameObject.Instantiate(GameObject.Find("GameManager"), Vector3.zero, Quaternion.identity);
+        Assert.True(first && GameManager.GM == first);
     }
 
     [Fact]
@@ -133,5 +136,8 @@ public class MenuTests
         Assert.EndsWith("sound Modal: alert0, volume 1\n", output);
         Play.Run("send Modal CloseModalWindow");
         Assert.False(Play.Shown("ModalWindow"));
+        var first = Modal.MDL;
+        GameObject.Instantiate(first.gameObject, Vector3.zero, Quaternion.identity);
+        Assert.True(first && Modal.MDL == first && GameObject.Find("Modal(Clone)") == null);
     }
 }
