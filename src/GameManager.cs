@@ -160,8 +160,6 @@ public class GameManager : MonoBehaviour {
             PlayerPrefs.SetInt("LastLevel", 1);
         }
         
-		PlayerPrefs.SetInt("OneTime", 1);
-
 		MenuManager.MM.UpdateLevelSprites();
 
 		CameraSelect ();
@@ -185,13 +183,13 @@ public class GameManager : MonoBehaviour {
 
 		CurrentCarUpdate ();
 
-		// Level 1 still at status 4 means it has never been finished, so the first-time setup
-		// below runs again on every start until it is.
-		if (PlayerPrefs.GetInt ("LevelStatus" + 1) != 4) {
+		// The first-time setup below runs only on the very first launch, before "OneTime" is set.
+		if (PlayerPrefs.GetInt ("OneTime") == 1) {
 			PlayerPrefs.SetInt ("FirstTime", 0);
 		} else {
 			PlayerPrefs.SetInt ("FirstTime", 1);
 		}
+		PlayerPrefs.SetInt("OneTime", 1);
 
 		if (PlayerPrefs.GetInt ("FirstTime") == 1) {
 			FuelFill();
@@ -522,9 +520,8 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("LevelStatus" + 0, 4);
 
-		// Resets saved statuses for levels 1 to 50, while UnlockAllLevels writes 0 to 60. The two
-		// ranges are not the same.
-		for (int iStats = 1; iStats < 51; iStats++) {
+		// Resets saved statuses for levels 1 to 60, the levels that UnlockAllLevels writes.
+		for (int iStats = 1; iStats < 61; iStats++) {
 			PlayerPrefs.SetInt("LevelStatus" + iStats, 0);
 		}
 

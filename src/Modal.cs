@@ -102,6 +102,8 @@ public class Modal : MonoBehaviour
         // button.
         if (GameManager.GM.TotalCoin >= 30)
         {
+            BuyFuelButtonDefault.SetActive(true);
+            BuyFuelButtonTransparent.SetActive(false);
             // Removing before adding stops a listener from stacking each time the fuel screen
             // opens, so one tap triggers one purchase.
             BuyFuelButtonFuelScreen.onClick.RemoveListener(BuyFuelListener);

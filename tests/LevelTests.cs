@@ -49,6 +49,8 @@ public class LevelTests
         Run("send GameManager ResumeButton", "key Y", "wait 1.1", "key J");
         Assert.Equal(100, GM.CurrentFuel);
         Assert.Equal(0, PlayerPrefs.GetInt("playerCoin"));
+        Run("send GameManager GivePlayerCoin", "send GameManager ResumeButton", "key Y", "wait 1.1");
+        Assert.True(Shown("BuyFuelButton") && !Shown("BuyFuelGrey"));
     }
 
     [Fact]

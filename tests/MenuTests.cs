@@ -28,6 +28,9 @@ public class MenuTests
         File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
         Assert.Contains("CoinText: 200", output);
         Assert.Contains("menuSFX0, volume 0", output);
+        Play.Launch("key T");
+        Scene.Load();
+        Assert.Contains("CoinText: 550", Play.Run("wait 0.02", "show"));
     }
 
     [Fact]
