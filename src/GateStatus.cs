@@ -23,8 +23,8 @@ public class GateStatus : MonoBehaviour {
 	
 
 	/// <summary>
-	/// ActiveLevels must be comma-separated integers such as "1,4,7". An empty entry or a space
-	/// makes int.Parse throw.
+	/// ActiveLevels holds comma-separated integers such as "1,4,7". An entry that fails to parse,
+	/// such as an empty list, becomes 0.
 	/// </summary>
 	public void GateActivation (){
 	
@@ -33,7 +33,7 @@ public class GateStatus : MonoBehaviour {
 
 		for (int i = 0; i < ActiveLevelsStringArray.Length; i ++ )
 		{
-			ActiveLevelsIntArray[i] = int.Parse(ActiveLevelsStringArray[i]);
+			int.TryParse(ActiveLevelsStringArray[i], out ActiveLevelsIntArray[i]);
 		}
 
 	}

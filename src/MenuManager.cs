@@ -309,10 +309,10 @@ public class MenuManager : MonoBehaviour
     IEnumerator WaitForAds()
     {
         // More than 60 on the ad timer means an interstitial is due; the two-second delay uses
-        // scaled time, so with timeScale at 0 it only finishes once time resumes.
+        // real time, so it also finishes while a time failure has paused the game.
         if (GameManager.GM.adTimer > 60)
         {
-            yield return new WaitForSeconds(2);
+            yield return new WaitForSecondsRealtime(2);
             GameManager.GM.OpenGoogleAds();
             FailScreenMenuButton.SetActive(true);
             FailScreenRetryButton.SetActive(true);

@@ -139,8 +139,8 @@ public class RoadBlock : MonoBehaviour
         }
 
         // Opening at 20 but closing only beyond 100 leaves a gap, so the gate does not toggle back
-        // and forth at a single boundary.
-        if (distance > 100 && GateStatus == true)
+        // and forth at a single boundary. A looping gate closes by its own cycle.
+        if (distance > 100 && GateStatus == true && loop == false)
         {
             CloseTheGate();
             Trigger = false;

@@ -291,11 +291,14 @@ namespace UnityEngine
             scripts.ToArray().Where(m => Live(m) && m.awoken && m.enabled && m.started == started);
 
         // Runs a coroutine to its next yield; it goes on in a later frame, once Time.time has counted
-        // out a WaitForSeconds.
+        // out a WaitForSeconds, or once the frames (which run while paused) count out a
+        // WaitForSecondsRealtime.
         internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
-                routines.Add((owner, routine, frames, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
+                routines.Add(routine.Current is WaitForSecondsRealtime r
+                    ? (owner, routine, frames + (int)Math.Round(r.seconds / frameTime) - 1, Time.time)
+                    : (owner, routine, frames, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
         }
 
         internal static MethodInfo Method(Type type, string name)

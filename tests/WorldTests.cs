@@ -78,6 +78,7 @@ public class WorldTests
     {
         var output = Gate(3, "set Gate RoadBlock.loop true", "set Gate RoadBlock.delay 1");
         Assert.True(output.Split("Active True").Length > 2 && output.Contains("Active False"));
+        Assert.InRange(Run("set Tractor1 Transform.position 0,0,131", "wait 4").Split("Active").Length - 1, 3, 4);
         Assert.DoesNotContain("Active False", Gate(2, "set Gate RoadBlock.loop true"));
         Assert.False(RoadBlock.RB.loop);
     }
