@@ -46,7 +46,7 @@ public class RoadBlock : MonoBehaviour
     void Update ()
     {
         // Gate logic runs only after something enters the trigger, and it stops once the car is
-        // more than 100 away.
+        // more than 100 away from a gate that does not loop.
         if (Trigger == true)
         {
             CalculateDistance();
