@@ -626,8 +626,8 @@ public class GameManager : MonoBehaviour {
 			RemorkConnection.RConnection.WaitMessage ();
 			RemorkConnection.RConnection.TerminateRemorkConnection ();
 
-            // Eski levelin varlığını kontrol ediyor: the old level, park, arrow and trailer-arrow
-            // objects are destroyed before new ones are made, so none pile up.
+            // The old level, park, arrow and trailer-arrow objects are destroyed before new ones
+            // are made, so none pile up.
             if (currentLevelPrefab != null) //Eski levelin varlığını kontrol ediyor, varsa silip tekrar oluşturuyor.
             {
 				Destroy (currentLevelPrefab);
